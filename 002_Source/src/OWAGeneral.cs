@@ -11,7 +11,6 @@ using System.Text;
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.WebPartPages;
 using Microsoft.SharePoint.WebControls;
-using Microsoft.SharePoint.Utilities;
 using NorraRa.Sample;
 
 namespace NorraRa.Sample.OWAParts

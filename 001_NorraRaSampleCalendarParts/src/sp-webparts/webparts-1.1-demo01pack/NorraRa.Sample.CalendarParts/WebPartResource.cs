@@ -1,5 +1,4 @@
 using System.IO;
-using Microsoft.SharePoint.Utilities;
 
 namespace NorraRa.Sample
 {

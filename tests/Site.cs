@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Web;
+using System.Web.Hosting;
+
+namespace NorraRa.Sample.Tests
+{
+	/// <summary>
+	/// A copy of the example site with this test assembly in its bin/, its pages run by Mono's ASP.NET
+	/// in a domain of their own, as the host serves them.
+	/// </summary>
+	public class Site
+	{
+		public readonly string Dir = Path.Combine(Path.GetTempPath(), "norrara-site-" + Guid.NewGuid().ToString("N"));
+		private Host objHost;
+
+		public Site() {
+			string strBin = AppDomain.CurrentDomain.BaseDirectory;
+			string strExample = Path.GetFullPath(Path.Combine(strBin, "../../../../example"));
+			foreach (string strFile in Directory.GetFiles(strExample, "*", SearchOption.AllDirectories)) {
+				copy(strFile, Dir + strFile.Substring(strExample.Length));
+			}
+			foreach (string strFile in Directory.GetFiles(strBin, "*.dll")) {
+				copy(strFile, Path.Combine(Dir, "bin", Path.GetFileName(strFile)));
+			}
+		}
+		private static void copy(string strFrom, string strTo) {
+			Directory.CreateDirectory(Path.GetDirectoryName(strTo));
+			File.Copy(strFrom, strTo, true);
+		}
+		public string Get(string strPage) {
+			if (objHost == null) {
+				objHost = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", Dir);
+			}
+			return objHost.Process(strPage);
+		}
+
+		public class Host: MarshalByRefObject
+		{
+			public string Process(string strPage) {
+				StringWriter objWriter = new StringWriter();
+				HttpRuntime.ProcessRequest(new SimpleWorkerRequest(strPage, "", objWriter));
+				return objWriter.ToString();
+			}
+		}
+	}
+}
