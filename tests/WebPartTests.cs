@@ -10,7 +10,7 @@ using Xunit;
 
 namespace NorraRa.Sample.Tests
 {
-	public class WebPartTests
+	public class WebPartTests: SiteTests
 	{
 		private static string render(Control objControl) {
 			StringWriter objWriter = new StringWriter();
@@ -36,14 +36,27 @@ namespace NorraRa.Sample.Tests
 
 		[Fact]
 		public void MissingResourceFileShowsRedErrorNamingIt() {
-			Site objSite = new Site();
-			File.Delete(Path.Combine(objSite.Dir, "wpresources/NorraRa.Sample.CalendarParts/simplecalendar-html.htm"));
-			File.Delete(Path.Combine(objSite.Dir, "wpresources/NorraRa.Sample.OWAParts/owageneral-html.htm"));
+			File.Delete(Path.Combine(Dir, "wpresources/NorraRa.Sample.CalendarParts/simplecalendar-html.htm"));
+			File.Delete(Path.Combine(Dir, "wpresources/NorraRa.Sample.OWAParts/owageneral-html.htm"));
 
-			string strPage = objSite.Get("Default.aspx");
+			string strPage = Get("Default.aspx");
 
 			Assert.Matches("<div style=\"color: red; font-weight: bold;[^>]*>[^<]*simplecalendar-html.htm", strPage);
 			Assert.Matches("<div style=\"color: red; font-weight: bold;[^>]*>[^<]*owageneral-html.htm", strPage);
+		}
+
+		[Theory]
+		[InlineData("cal:SimpleCalendar", "NorraRa.Sample.CalendarParts/simplecalendar-html.htm", "<div id=\"simplecalendarWPQCached\"></div>")]
+		public void CacheMinutesKeepsTheFirstHtmlWhileZeroReadsTheFileAgain(string strTag, string strHtmlFile, string strFirstHtml) {
+			WritePage("Cache.aspx", "<" + strTag + " id=\"Cached\" CacheMinutes=\"5\" runat=\"server\" /><" + strTag + " id=\"Live\" runat=\"server\" />");
+			Get("Cache.aspx");
+			File.WriteAllText(Path.Combine(Dir, "wpresources", strHtmlFile), "<p id=\"changed_WPQ_\"></p>");
+
+			string strPage = Get("Cache.aspx");
+
+			Assert.Contains(strFirstHtml, strPage);
+			Assert.DoesNotContain("changedWPQCached", strPage);
+			Assert.Contains("<p id=\"changedWPQLive\"></p>", strPage);
 		}
 	}
 }

@@ -6,15 +6,19 @@ using System.Web.Hosting;
 namespace NorraRa.Sample.Tests
 {
 	/// <summary>
-	/// A copy of the example site with this test assembly in its bin/, its pages run by Mono's ASP.NET
-	/// in a domain of their own, as the host serves them.
+	/// Tests on a copy of the example site, made for each test with this test assembly in its bin/,
+	/// its pages run by Mono's ASP.NET in a domain of their own, as the host serves them.
 	/// </summary>
-	public class Site
+	public abstract class SiteTests: IDisposable
 	{
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "norrara-site-" + Guid.NewGuid().ToString("N"));
 		private Host objHost;
+		private const string cstrPageFormat = "<%@ Page Language=\"C#\" %>\n"
+			+ "<%@ Register TagPrefix=\"cal\" Namespace=\"NorraRa.Sample.CalendarParts\" Assembly=\"NorraRa.Sample.CalendarParts\" %>\n"
+			+ "<%@ Register TagPrefix=\"owa\" Namespace=\"NorraRa.Sample.OWAParts\" Assembly=\"NorraRa.Sample.OWAParts\" %>\n"
+			+ "<html><body><form runat=\"server\">{0}</form></body></html>";
 
-		public Site() {
+		protected SiteTests() {
 			string strBin = AppDomain.CurrentDomain.BaseDirectory;
 			string strExample = Path.GetFullPath(Path.Combine(strBin, "../../../../example"));
 			foreach (string strFile in Directory.GetFiles(strExample, "*", SearchOption.AllDirectories)) {
@@ -27,6 +31,13 @@ namespace NorraRa.Sample.Tests
 		private static void copy(string strFrom, string strTo) {
 			Directory.CreateDirectory(Path.GetDirectoryName(strTo));
 			File.Copy(strFrom, strTo, true);
+		}
+		/// <summary>Writes a page that holds these web part tags.</summary>
+		public void WritePage(string strPage, string strParts) {
+			File.WriteAllText(Path.Combine(Dir, strPage), String.Format(cstrPageFormat, strParts));
+		}
+		public void Dispose() {
+			Directory.Delete(Dir, true);
 		}
 		public string Get(string strPage) {
 			if (objHost == null) {
