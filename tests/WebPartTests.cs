@@ -47,6 +47,7 @@ namespace NorraRa.Sample.Tests
 
 		[Theory]
 		[InlineData("cal:SimpleCalendar", "NorraRa.Sample.CalendarParts/simplecalendar-html.htm", "<div id=\"simplecalendarWPQCached\"></div>")]
+		[InlineData("owa:OWAGeneral", "NorraRa.Sample.OWAParts/owageneral-html.htm", "<iframe id=\"owageneralWPQCached\"")]
 		public void CacheMinutesKeepsTheFirstHtmlWhileZeroReadsTheFileAgain(string strTag, string strHtmlFile, string strFirstHtml) {
 			WritePage("Cache.aspx", "<" + strTag + " id=\"Cached\" CacheMinutes=\"5\" runat=\"server\" /><" + strTag + " id=\"Live\" runat=\"server\" />");
 			Get("Cache.aspx");
