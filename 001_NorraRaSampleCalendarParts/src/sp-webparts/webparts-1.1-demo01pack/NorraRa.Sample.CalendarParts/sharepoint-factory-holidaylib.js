@@ -15,10 +15,8 @@ function getNationalHolidayName(objDate) {
 	if (intMonth == 9 && intDay == Math.floor(23.2488 + dblShift)) {
 		return "秋分の日";
 	}
-	if (objDate.getDay() == 1 && HolidayLibMondays[intMonth + "/" + Math.ceil(intDay / 7)]) {
-		return HolidayLibMondays[intMonth + "/" + Math.ceil(intDay / 7)];
-	}
-	return HolidayLibFixedDays[intMonth + "/" + intDay] || "";
+	var strMonday = objDate.getDay() == 1 ? HolidayLibMondays[intMonth + "/" + Math.ceil(intDay / 7)] : "";
+	return strMonday || HolidayLibFixedDays[intMonth + "/" + intDay] || "";
 }
 
 // The name of the holiday on that date, 振替休日 and 国民の休日 included, "" on other days.
