@@ -20,6 +20,5 @@ namespace NorraRa.Sample.Tests
 			}
 			Assert.DoesNotContain("_WPQ_", strPage);
 		}
-
 	}
 }
