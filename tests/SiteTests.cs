@@ -39,18 +39,20 @@ namespace NorraRa.Sample.Tests
 		public void Dispose() {
 			Directory.Delete(Dir, true);
 		}
-		public string Get(string strPage) {
+		/// <summary>Runs the page at this address (a query string may follow it).</summary>
+		public string Get(string strUrl) {
 			if (objHost == null) {
 				objHost = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", Dir);
 			}
-			return objHost.Process(strPage);
+			return objHost.Process(strUrl);
 		}
 
 		public class Host: MarshalByRefObject
 		{
-			public string Process(string strPage) {
+			public string Process(string strUrl) {
 				StringWriter objWriter = new StringWriter();
-				HttpRuntime.ProcessRequest(new SimpleWorkerRequest(strPage, "", objWriter));
+				string[] arrUrl = strUrl.Split('?');
+				HttpRuntime.ProcessRequest(new SimpleWorkerRequest(arrUrl[0], arrUrl.Length > 1 ? arrUrl[1] : "", objWriter));
 				return objWriter.ToString();
 			}
 		}

@@ -48,16 +48,19 @@ namespace NorraRa.Sample.Tests
 		[Theory]
 		[InlineData("cal:SimpleCalendar", "NorraRa.Sample.CalendarParts/simplecalendar-html.htm", "<div id=\"simplecalendarWPQCached\"></div>")]
 		[InlineData("owa:OWAGeneral", "NorraRa.Sample.OWAParts/owageneral-html.htm", "<iframe id=\"owageneralWPQCached\"")]
-		public void CacheMinutesKeepsTheFirstHtmlWhileZeroReadsTheFileAgain(string strTag, string strHtmlFile, string strFirstHtml) {
-			WritePage("Cache.aspx", "<" + strTag + " id=\"Cached\" CacheMinutes=\"5\" runat=\"server\" /><" + strTag + " id=\"Live\" runat=\"server\" />");
-			Get("Cache.aspx");
+		public void CacheMinutesKeepsEachUsersFirstHtmlWhileZeroReadsTheFileAgain(string strTag, string strHtmlFile, string strFirstHtml) {
+			WritePage("Cache.aspx", "<script runat=\"server\">void Page_Init(object objSender, EventArgs objArgs) {"
+				+ " Context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(Request[\"user\"]), null); }</script>"
+				+ "<" + strTag + " id=\"Cached\" CacheMinutes=\"5\" runat=\"server\" /><" + strTag + " id=\"Live\" runat=\"server\" />");
+			Get("Cache.aspx?user=a");
 			File.WriteAllText(Path.Combine(Dir, "wpresources", strHtmlFile), "<p id=\"changed_WPQ_\"></p>");
 
-			string strPage = Get("Cache.aspx");
+			string strPage = Get("Cache.aspx?user=a");
 
 			Assert.Contains(strFirstHtml, strPage);
 			Assert.DoesNotContain("changedWPQCached", strPage);
 			Assert.Contains("<p id=\"changedWPQLive\"></p>", strPage);
+			Assert.Contains("<p id=\"changedWPQCached\"></p>", Get("Cache.aspx?user=b"));
 		}
 	}
 }

@@ -238,12 +238,12 @@ namespace NorraRa.Sample.OWAParts
                 {
                     // キャッシュの利用を指定した場合: 事前にキャッシュしていた内容を表示する
                     string strStorageKey = cstrCacheName + this.Qualifier;
-                    string strCache      = (string)PartCacheRead(Storage.Shared, strStorageKey);
+                    string strCache      = (string)PartCacheRead(Storage.Personal, strStorageKey);
                     if (strCache == null)
                     {
                         // キャッシュがない場合は、処理を実施した上でキャッシュに格納して表示する
-                        PartCacheWrite(Storage.Shared, strStorageKey, generateData().ToString(), System.TimeSpan.FromMinutes(CacheMinutes));
-                        strCache = (string)PartCacheRead(Storage.Shared, strStorageKey);
+                        PartCacheWrite(Storage.Personal, strStorageKey, generateData().ToString(), System.TimeSpan.FromMinutes(CacheMinutes));
+                        strCache = (string)PartCacheRead(Storage.Personal, strStorageKey);
                     }
                     output.Write(strCache);
                 }
