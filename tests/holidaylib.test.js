@@ -3,7 +3,7 @@ const test = require("node:test");
 const assert = require("node:assert");
 const fs = require("fs");
 const vm = require("vm");
-vm.runInThisContext(fs.readFileSync(__dirname + "/../001_NorraRaSampleCalendarParts/src/sp-webparts/webparts-1.1-demo01pack/NorraRa.Sample.CalendarParts/sharepoint-factory-holidaylib.js", "utf8"));
+vm.runInThisContext(fs.readFileSync(__dirname + "/../src/NorraRa.Sample.CalendarParts/sharepoint-factory-holidaylib.js", "utf8"));
 
 test("2026: Monday holidays, fixed days, equinoxes, 振替休日, 国民の休日 and an ordinary day", () => {
 	const days = [[1, 12, "成人の日"], [2, 23, "天皇誕生日"], [3, 20, "春分の日"], [5, 6, "振替休日"], [9, 21, "敬老の日"],
