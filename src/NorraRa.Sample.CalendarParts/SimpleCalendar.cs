@@ -65,17 +65,17 @@ namespace NorraRa.Sample.CalendarParts
 		public override ToolPart[] GetToolParts() 
 		{
 			ToolPart[] arrToolParts = new ToolPart[3];
-			WebPartToolPart objPart1 = new WebPartToolPart();
-			CustomPropertyToolPart objPart2 = new CustomPropertyToolPart();
-			CopyrightToolPart objPart3 = new CopyrightToolPart();
-			objPart3.WebPartTitle = SimpleCalendar.cstrWebPartTitle;
-			objPart3.WebPartCreated = SimpleCalendar.cstrWebPartCreate;
-			objPart3.WebPartSite = SimpleCalendar.cstrWebPartSite;
-			objPart3.WebPartVersion = SimpleCalendar.cstrWebPartVersion;
-			objPart2.Expand(SimpleCalendar.cstrCategory);
-			arrToolParts[0] = objPart2;
-			arrToolParts[1] = objPart1;
-			arrToolParts[2] = objPart3;
+			WebPartToolPart objWebPartToolPart = new WebPartToolPart();
+			CustomPropertyToolPart objCustomPropertyToolPart = new CustomPropertyToolPart();
+			CopyrightToolPart objCopyrightToolPart = new CopyrightToolPart();
+			objCopyrightToolPart.WebPartTitle = SimpleCalendar.cstrWebPartTitle;
+			objCopyrightToolPart.WebPartCreated = SimpleCalendar.cstrWebPartCreate;
+			objCopyrightToolPart.WebPartSite = SimpleCalendar.cstrWebPartSite;
+			objCopyrightToolPart.WebPartVersion = SimpleCalendar.cstrWebPartVersion;
+			objCustomPropertyToolPart.Expand(SimpleCalendar.cstrCategory);
+			arrToolParts[0] = objCustomPropertyToolPart;
+			arrToolParts[1] = objWebPartToolPart;
+			arrToolParts[2] = objCopyrightToolPart;
 			return arrToolParts;
 		}
 		private string makeErrorMessage(Exception objEx) {
@@ -108,10 +108,10 @@ namespace NorraRa.Sample.CalendarParts
 			try {
 				SPWeb objWeb = SPControl.GetContextWeb(Context);
 				string path = Page.MapPath(ClassResourcePath.Replace(objWeb.Url, ""));
-				WebPartResource objWebPartResourceOfStyle = new WebPartResource(path + @"\"+ SimpleCalendar.cstrHtmlFile);
+				WebPartResource objWebPartResourceOfHtml = new WebPartResource(path + @"\"+ SimpleCalendar.cstrHtmlFile);
 				WebPartResource objWebPartResourceOfScript = new WebPartResource(path + @"\"+ SimpleCalendar.cstrJavaScriptEmbeddedFile);
 				objSb.Append(ReplaceTokens(objWebPartResourceOfScript.JavaScriptBlock));
-				objSb.Append(ReplaceTokens(objWebPartResourceOfStyle.Text));
+				objSb.Append(ReplaceTokens(objWebPartResourceOfHtml.Text));
 			}
 			catch(Exception objEx) {
 				objSb.Append(makeErrorMessage(objEx));
