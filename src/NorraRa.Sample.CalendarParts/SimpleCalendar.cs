@@ -39,7 +39,7 @@ namespace NorraRa.Sample.CalendarParts
 		// スクリプト end -------------------------------------------------------------------
 
 		private const int cintCacheMinutes = 0;
-		private int _intCacheMinutes = 0;
+		private int _intCacheMinutes = cintCacheMinutes;
 
 		/// <summary>
 		/// コンストラクタです。
@@ -48,7 +48,7 @@ namespace NorraRa.Sample.CalendarParts
 		{
 			this.PreRender += new EventHandler(this.SimpleCalendarPreRender);
 		}
-		[System.ComponentModel.DefaultValue(0)]
+		[System.ComponentModel.DefaultValue(cintCacheMinutes)]
 		[System.ComponentModel.Description("Web パーツ表示内容をキャッシュする時間を指定します。")]
 		[Microsoft.SharePoint.WebPartPages.WebPartStorageAttribute(Microsoft.SharePoint.WebPartPages.Storage.Shared)]
 		[Microsoft.SharePoint.WebPartPages.FriendlyName("キャッシュ時間 (分単位)")]
