@@ -116,7 +116,7 @@ namespace NorraRa.Sample.OWAParts
         //------------------------------ トゥールパーツの追加
         public override ToolPart[] GetToolParts()
         {
-            ToolPart[] toolparts_type2                 = new ToolPart[ 3 ];
+            ToolPart[] toolparts                       = new ToolPart[ 3 ];
             WebPartToolPart wptp                       = new WebPartToolPart();
             CustomPropertyToolPart custompropertytoolpart = new CustomPropertyToolPart();
             CopyrightToolPart quickstoneToolPart       = new CopyrightToolPart();
@@ -129,11 +129,11 @@ namespace NorraRa.Sample.OWAParts
             // カスタムプロパティの指定と下位層の展開
             custompropertytoolpart.Expand( cstrCategory );
 
-            toolparts_type2[ 0 ] = custompropertytoolpart; // カスタムプロパティの設定
-            toolparts_type2[ 1 ] = wptp;                   // OOTB の Web パーツプロパティ
-            toolparts_type2[ 2 ] = quickstoneToolPart;     // QuickStone プロパティ
+            toolparts[ 0 ] = custompropertytoolpart; // カスタムプロパティの設定
+            toolparts[ 1 ] = wptp;                   // OOTB の Web パーツプロパティ
+            toolparts[ 2 ] = quickstoneToolPart;     // QuickStone プロパティ
 
-            return toolparts_type2;
+            return toolparts;
         }
 
         //------------------------------ 表示処理
