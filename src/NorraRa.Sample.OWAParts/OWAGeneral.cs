@@ -177,7 +177,7 @@ namespace NorraRa.Sample.OWAParts
 
             objSb.Append("Dim gstrServer\n");
             objSb.Append("Dim gstrQueryString\n");
-            objSb.AppendFormat("gstrServer = {0}\n", toVBScriptString(ExchangeServer.ToString()));
+            objSb.AppendFormat("gstrServer = {0}\n", toVBScriptString(ExchangeServer));
             objSb.AppendFormat("gstrQueryString = \"{0}\"\n", carrQueryString[ (int)TargetFolder ]);
 
             return ReplaceTokens(objSb.ToString());
