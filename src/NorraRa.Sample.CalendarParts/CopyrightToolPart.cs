@@ -59,7 +59,7 @@ namespace NorraRa.Sample
 			output.Write("<table>");
 			output.Write(@"<tr><th style=""text-align: left;"">名称</th><td>" + strWebPartTitle + "</td></tr>");
 			output.Write(@"<tr><th style=""text-align: left;"">作成者</th><td>" + strWebPartCreated + "</td></tr>");
-			output.Write(@"<tr><th style=""text-align: left;"">サイト</th><td>" + "<a target=\"_blank\" href=\"" + strWebPartSite + "\"" + ">" + strWebPartSite + "</a></td></tr>");
+			output.Write(@"<tr><th style=""text-align: left;"">サイト</th><td><a target=""_blank"" href=""" + strWebPartSite + @""">" + strWebPartSite + "</a></td></tr>");
 			output.Write(@"<tr><th style=""text-align: left;"">バージョン</th><td>" + strWebPartVersion + "</td></tr>");
 			output.Write("</table>");
 			output.Write("<hr />");
